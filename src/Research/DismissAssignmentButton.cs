@@ -1,0 +1,23 @@
+using Research;
+using UI.Primitives;
+
+namespace UI.Research
+{
+    /// <summary>
+    /// Sends its stored assignment to be dismissed; SetAssignment must be called first.
+    /// </summary>
+    internal class DismissAssignmentButton : ButtonSubscriber
+    {
+        private Assignment assignment;
+
+        public void SetAssignment(Assignment assignment)
+        {
+            this.assignment = assignment;
+        }
+
+        protected override void Payload()
+        {
+            AssignmentMessageBus.InvokeOnDismissAssignment(assignment);
+        }
+    }
+}
