@@ -45,8 +45,9 @@ namespace UnityEngine.Localization
         public string LocaleName { get; internal set; }
     }
 
+    /// <summary>Enumerating it gives its variables, as Unity's (a dictionary of them) does.</summary>
     [Serializable]
-    public class LocalizedString
+    public class LocalizedString : IEnumerable<KeyValuePair<string, IVariable>>
     {
         public delegate void ChangeHandler(string value);
 
@@ -72,6 +73,9 @@ namespace UnityEngine.Localization
             get => m_Variables[name];
             set => m_Variables[name] = value;
         }
+
+        public IEnumerator<KeyValuePair<string, IVariable>> GetEnumerator() => m_Variables.GetEnumerator();
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
 
         /// <summary>A new handler hears the current text at once, then every refresh and change of locale.</summary>
         public event ChangeHandler StringChanged

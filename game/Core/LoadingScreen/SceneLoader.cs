@@ -1,0 +1,68 @@
+using System.Collections;
+using Core.Loading;
+using Core.Messaging;
+using Core.Messaging.UI;
+using Core.Settings;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Core.LoadingScreen
+{
+    /// <summary>
+    /// Lives in the first scene and is kept across scenes. Loads the preferences and applies the stored
+    /// language and fullscreen, opens the menu, and changes scenes on the play, menu and reset buttons,
+    /// reporting the progress on the UI bus. The preferences are saved before each load and on quitting.
+    /// </summary>
+    public class SceneLoader : MonoBehaviour
+    {
+        [SerializeField] private string menuScene = "Menu";
+        [SerializeField] private string gameScene = "Game";
+
+        private void Awake()
+        {
+            DontDestroyOnLoad(gameObject);
+            PlayerPreferences.Load();
+            LocaleSetter.SetLocale(PlayerPreferences.language);
+            ResolutionSetter.SetFullscreen(PlayerPreferences.fullscreen);
+            UIMessageBus.PlayButton += OnPlay;
+            UIMessageBus.MenuButton += OnMenu;
+            UIMessageBus.ResetButton += OnMenu;
+        }
+
+        private void Start() => OnMenu();
+
+        private void OnDestroy()
+        {
+            UIMessageBus.PlayButton -= OnPlay;
+            UIMessageBus.MenuButton -= OnMenu;
+            UIMessageBus.ResetButton -= OnMenu;
+        }
+
+        private void OnApplicationQuit() => PlayerPreferences.Save();
+
+        private void OnPlay(int level) => StartCoroutine(Load(gameScene));
+
+        private void OnMenu() => StartCoroutine(Load(menuScene));
+
+        private IEnumerator Load(string scene)
+        {
+            PlayerPreferences.Save();
+            // A scene left from the pause menu must not start the next one paused.
+            if (MessageBus.IsPaused)
+            {
+                MessageBus.InvokeToggleGamePause();
+            }
+
+            UIMessageBus.InvokeStartLoading();
+            AsyncOperation operation = SceneManager.LoadSceneAsync(scene);
+            while (!operation.isDone)
+            {
+                UIMessageBus.InvokeUpdateLoadingProgress(operation.progress);
+                yield return null;
+            }
+
+            UIMessageBus.InvokeUpdateLoadingProgress(1);
+            UIMessageBus.InvokeFinishedLoading();
+        }
+    }
+}

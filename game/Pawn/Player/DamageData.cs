@@ -1,0 +1,7 @@
+namespace Pawn.Player
+{
+    public class DamageData
+    {
+        public float amount;
+    }
+}

@@ -1,0 +1,11 @@
+namespace Pawn.Stats
+{
+    public enum StatName
+    {
+        BonusChoices,
+        RedraftCount,
+        dvMax,
+        movementSpeed,
+        reboots
+    }
+}
