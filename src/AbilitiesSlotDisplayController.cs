@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Core.Localization;
 using Pawn;
 using Pawn.Effects.Abilities;
 using Pawn.Effects.Senders;

@@ -1,5 +1,4 @@
 using Core.Loading;
-using Core.Localization;
 using Pawn.Effects.Abilities;
 using TMPro;
 using UI.Primitives;

@@ -2,7 +2,6 @@ using Core.Loading;
 using Core.Messaging;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Audio;
 using UnityEngine.Localization;
 using UnityEngine.UI;
 

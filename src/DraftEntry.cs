@@ -1,7 +1,4 @@
-using Core.LanguageSelection;
-using Core.Localization;
 using Core.Messaging;
-using Core.Player.Core.Messaging;
 using Pawn.Effects.Abilities;
 using Pawn.Player;
 using TMPro;

@@ -1,5 +1,4 @@
 using System.Collections;
-using TeppichsTools.Math;
 using TeppichsTools.Time;
 using UI.Primitives;
 using UnityEngine;

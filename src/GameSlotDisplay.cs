@@ -1,5 +1,4 @@
 using Pawn.Effects.Abilities;
-using Pawn.Spawning;
 using UnityEngine;
 using UnityEngine.UI;
 using JetBrains.Annotations;

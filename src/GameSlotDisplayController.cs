@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Core.Messaging;
-using Core.Player.Core.Messaging;
 using Pawn;
 using Pawn.Effects.Abilities;
 using Pawn.Effects.Senders;

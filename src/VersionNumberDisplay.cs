@@ -1,4 +1,3 @@
-using TeppichsTools.Saving.Runtime.Globals;
 using TMPro;
 using UnityEngine;
 

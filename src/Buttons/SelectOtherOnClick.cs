@@ -38,7 +38,7 @@ namespace UI.Buttons
                 }
             }
 
-            Debug.LogWarning("Selectable not active!");
+            UnityEngine.Debug.LogWarning("Selectable not active!");
         }
     }
 }

@@ -50,6 +50,7 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
+        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
