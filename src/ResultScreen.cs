@@ -83,8 +83,8 @@ namespace UI
         private int levelsReachedThisRound = 1;
 
         /// <summary>
-        /// Best times exist only for levels 0 to 2; anything else yields -1, which hides the
-        /// best-time text and makes the record check below never pass.
+        /// Best times exist only for the main levels 0 to 3; anything else yields -1, which hides the
+        /// best-time text.
         /// </summary>
         private float BestTimeForLevel
         {
@@ -95,6 +95,7 @@ namespace UI
                     0 => PlayerPreferences.bestTimeParis,
                     1 => PlayerPreferences.bestTimeBerlin,
                     2 => PlayerPreferences.bestTimeAtlantis,
+                    3 => PlayerPreferences.bestTimeWashingtonDc,
                     _ => -1
                 };
             }
@@ -249,9 +250,9 @@ namespace UI
             // track a clear or unlock anything.
             if(!isWon || isTutorial) return;
 
-            // The active time is read after the round has ended; a level with no stored record
-            // (-1) never sets one here.
-            if (ActiveGameTime < BestTimeForLevel)
+            // The active time is read after the round has ended; a level without a record yet (0 or
+            // below) takes this time as its first.
+            if (BestTimeForLevel <= 0 || ActiveGameTime < BestTimeForLevel)
             {
                 SetLevelBestTime();
                 SetBestTimeText();
