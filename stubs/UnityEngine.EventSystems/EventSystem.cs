@@ -27,13 +27,23 @@ namespace UnityEngine.EventSystems
 
     public static class ExecuteEvents
     {
-        /// <summary>Calls the handler on every active and enabled component of the object that has it.</summary>
+        /// <summary>
+        /// Calls the handler on every active and enabled component of the object that has it; an exception
+        /// is logged and the next handler goes on.
+        /// </summary>
         public static void Execute<T>(GameObject target, System.Action<T> handler) where T : IEventSystemHandler
         {
             if (!target) return;
             foreach (var h in target.components.OfType<T>().ToArray())
                 if (!(h is Behaviour b) || b.isActiveAndEnabled)
-                    handler(h);
+                    try
+                    {
+                        handler(h);
+                    }
+                    catch (System.Exception e)
+                    {
+                        Debug.LogException(e);
+                    }
         }
     }
 

@@ -33,8 +33,8 @@ namespace UnityEngine.SceneManagement
         private static AsyncOperation operation;
         private static int framesLoading;
 
-        /// <summary>The roots of every loaded object: those kept across scenes first, then the scene's.</summary>
-        internal static IEnumerable<GameObject> Roots => keptRoots.Concat(sceneRoots).ToList();
+        /// <summary>For the host: the roots of every loaded object, those kept across scenes first.</summary>
+        public static IEnumerable<GameObject> Roots => keptRoots.Concat(sceneRoots).ToList();
 
         /// <summary>The host registers the code that builds a scene.</summary>
         public static void AddScene(string sceneName, Action build) => scenes[sceneName] = build;

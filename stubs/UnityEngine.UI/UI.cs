@@ -58,9 +58,6 @@ namespace UnityEngine.UI
         public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
         public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
 
-        /// <summary>What the editor does when the component is added: the graphic beside it becomes its target.</summary>
-        private void Reset() => m_TargetGraphic = GetComponent<Graphic>();
-
         public bool IsInteractable() => m_Interactable;
 
         public virtual void Select()

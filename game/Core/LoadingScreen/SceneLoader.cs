@@ -47,11 +47,13 @@ namespace Core.LoadingScreen
         private IEnumerator Load(string scene)
         {
             PlayerPreferences.Save();
-            // A scene left from the pause menu must not start the next one paused.
+            // A scene left while paused or stopped (the pause or revive menu) must not start the next one so.
             if (MessageBus.IsPaused)
             {
                 MessageBus.InvokeToggleGamePause();
             }
+
+            GameState.TimescaleController.StartTime();
 
             UIMessageBus.InvokeStartLoading();
             AsyncOperation operation = SceneManager.LoadSceneAsync(scene);

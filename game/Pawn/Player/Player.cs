@@ -12,7 +12,8 @@ namespace Pawn.Player
 {
     /// <summary>
     /// The player's figure in the game scene, played as the chosen agent: its stats, health, revives and
-    /// abilities. The abilities' levels belong to the round, so they start again from nothing.
+    /// abilities. The abilities' levels belong to the round, so they start again from nothing, and which are
+    /// open is read anew.
     /// </summary>
     public class Player : Pawn
     {
@@ -40,6 +41,7 @@ namespace Pawn.Player
             StatContainer = new StatContainer(agent.statResourceConfig.stats);
             health = StatContainer.GetStatValue(StatName.dvMax);
 
+            abilityHolder.LoadUnlockStatus();
             foreach (Ability ability in abilityHolder.abilities)
             {
                 ability.level = 0;
