@@ -153,9 +153,17 @@ namespace Example
             }
 
             next.Select();
-            string path = next.name;
-            for (var t = next.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
-            output.WriteLine($"selected {path}");
+            output.WriteLine($"selected {PathOf(next.transform)}");
+        }
+
+        /// <summary>The path Find takes back to the object.</summary>
+        private static string PathOf(Transform t) => (t.parent ? PathOf(t.parent) + "/" : "") + Label(t.gameObject);
+
+        private static string Label(GameObject go)
+        {
+            var siblings = go.transform.parent ? go.transform.parent.Cast<Transform>().Select(c => c.gameObject) : SceneManager.Roots;
+            int same = siblings.Where(s => s.name == go.name).ToList().IndexOf(go);
+            return same > 0 ? $"{go.name}[{same}]" : go.name;
         }
 
         private void Show(GameObject target, string path)
@@ -169,12 +177,9 @@ namespace Example
             var parts = go.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == go).Select(Describe).Where(d => d != null);
             if (EventSystem.current && EventSystem.current.currentSelectedGameObject == go) parts = parts.Append("selected");
             output.WriteLine($"{new string(' ', 2 * depth)}{label} {string.Join(' ', parts)}".TrimEnd());
-            var children = go.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
-            foreach (var child in children.Where(c => c.activeSelf))
-            {
-                int same = children.Where(c => c.name == child.name).ToList().IndexOf(child);
-                Show(child, same > 0 ? $"{child.name}[{same}]" : child.name, depth + 1);
-            }
+            foreach (Transform child in go.transform)
+                if (child.gameObject.activeSelf)
+                    Show(child.gameObject, Label(child.gameObject), depth + 1);
         }
 
         private static string Describe(Component c) => c switch

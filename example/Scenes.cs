@@ -199,7 +199,7 @@ namespace Example
             OnClick(Ui<Button>("Export", saves), saves.ExportSaveFile);
             OnClick(Ui<Button>("Reset", saves), saves.ResetSavestate);
             Ui<TermsOfServiceButton>("Privacy", options);
-            Ui<AcceptTosButton>("AcceptTerms", options);
+            Add<ButtonColorSwapper>(Ui<AcceptTosButton>("AcceptTerms", options).gameObject);
             Back(options, main);
 
             Add<CreditsScroller>(Text("Scroller", credits.transform, "UI", "Credits").gameObject);

@@ -261,8 +261,8 @@ namespace Tests
             var agent = With(new Agent(), ("statResourceConfig", stats));
             var go = new GameObject("Player");
             go.SetActive(false);
-            var player = With(go.AddComponent<Player>(), ("agentHolder", With(new AgentHolder(), ("agents", new List<Agent> { agent }))),
-                ("abilityHolder", new AbilityHolder()));
+            var agents = With(new AgentHolder(), ("agents", new List<Agent> { agent }));
+            var player = With(go.AddComponent<Player>(), ("agentHolder", agents), ("abilityHolder", With(new AbilityHolder(), ("agentHolder", agents))));
             AgentMessageBus.selectedAgent = null;
             var heard = new List<string>();
             Action revive = () => heard.Add("revive");

@@ -15,17 +15,24 @@ namespace Tests
     /// </summary>
     public abstract class TestState : IDisposable
     {
+        private readonly TextWriter console = Console.Error;
+        private readonly StringWriter errors = new StringWriter();
+
         protected TestState()
         {
+            Console.SetError(errors);
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ui-tests-" + Guid.NewGuid());
             PlayerPreferences.Clear();
             if (MessageBus.IsPaused) MessageBus.InvokeToggleGamePause();
             Time.timeScale = 1;
         }
 
-        public void Dispose()
+        /// <summary>What the engine logged as an error (an exception in a message or handler) fails the test.</summary>
+        public virtual void Dispose()
         {
+            Console.SetError(console);
             if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
+            Assert.DoesNotContain("error:", errors.ToString());
         }
 
         /// <summary>Sets fields by name, public or not, as a saved asset or scene does.</summary>

@@ -17,7 +17,7 @@ namespace Research
 
         /// <summary>The assignments in progress, in the order accepted.</summary>
         public List<Assignment> ActiveAssignments =>
-            PlayerPreferences.activeAssignments.Select(n => allAssignments.First(a => a.name == n)).Where(a => a.InProgress).ToList();
+            allAssignments.Where(a => a.InProgress).OrderBy(a => PlayerPreferences.activeAssignments.IndexOf(a.name)).ToList();
 
         public bool HasEmptyActiveAssignmentSlot => ActiveAssignments.Count < activeAssignmentSlots;
 

@@ -33,7 +33,10 @@ namespace UnityEngine
                 Lifecycle.Send(b, "Start");
             }
 
-            foreach (var b in behaviours.Where(b => b.live && b.started)) Lifecycle.Send(b, "Update");
+            // Those enabled during this Update are updated from the next frame on.
+            foreach (var b in behaviours.Where(b => b.live && b.started).ToList())
+                if (b.live)
+                    Lifecycle.Send(b, "Update");
             foreach (var b in behaviours)
             foreach (var c in b.coroutines.ToArray())
                 if (b.coroutines.Contains(c) && c.Ready) c.Step(b);
