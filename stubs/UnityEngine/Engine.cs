@@ -97,7 +97,7 @@ namespace UnityEngine
         public static string persistentDataPath { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "saves");
 
         /// <summary>Where the game's assets are read from.</summary>
-        public static string dataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "data");
+        public static string dataPath => Path.Combine(AppContext.BaseDirectory, "data");
 
         public static void OpenURL(string url) => Console.WriteLine($"[url] {url}");
 
@@ -154,7 +154,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.Error.WriteLine(message);
         public static void LogWarning(object message) => Console.Error.WriteLine($"warning: {message}");
         public static void LogError(object message) => Console.Error.WriteLine($"error: {message}");
 
