@@ -129,6 +129,11 @@ namespace Tests
             Assert.Equal((0.8f, true, 1), (PlayerPreferences.sfxVolume, PlayerPreferences.fullscreen, PlayerPreferences.language));
             Assert.Equal("Haltet die Brücken", Text("Menu/Missions/Selection/missionTarget"));
             Assert.Equal("Zeitlimit 180 s", Text("Menu/Missions/Selection/Time"));
+
+            Do("click Menu/Missions/Back", "click Menu/Main/Options", "click Menu/Options/Privacy", "click Menu/Options/Back", "click Menu/Main/Exit");
+            Assert.Contains("[url] https://pellevia.example/privacypolicy", output.ToString());
+            Assert.Contains("[quit]", output.ToString());
+            Assert.Contains("\"sfxVolume\": 0.8", File.ReadAllText(PlayerPreferences.SaveFilePath));
         }
 
         [Fact]
@@ -169,6 +174,11 @@ namespace Tests
             Do("leave Menu/Main/Play");
             Assert.False(Shown("Menu/Main/Play/Hint"));
             Assert.Contains("[cursor] HandCursor", output.ToString());
+
+            Do("click Menu/Main/Credits");
+            float start = Object("Menu/Credits/Scroller").transform.localPosition.y;
+            Do("wait 1");
+            Assert.InRange(Object("Menu/Credits/Scroller").transform.localPosition.y - start, 3f, 3.5f);
         }
     }
 }
