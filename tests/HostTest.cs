@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Core.Loading;
 using Core.Messaging.UI;
-using Core.Settings;
 using Example;
 using TMPro;
 using UnityEngine;
@@ -31,7 +30,6 @@ namespace Tests
                 host = new Host(Application.persistentDataPath, hostOutput);
             }
 
-            LocaleSetter.SetLocale(0);
             LoadMenu();
         }
 

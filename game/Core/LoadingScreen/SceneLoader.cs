@@ -10,7 +10,7 @@ namespace Core.LoadingScreen
 {
     /// <summary>
     /// Lives in the first scene and is kept across scenes. Loads the preferences and applies the stored
-    /// language and fullscreen, opens the menu, and changes scenes on the play, menu and reset buttons,
+    /// language and fullscreen (again on a reset), opens the menu, and changes scenes on the play, menu and reset buttons,
     /// reporting the progress on the UI bus. The preferences are saved before each load and on quitting.
     /// </summary>
     public class SceneLoader : MonoBehaviour
@@ -22,11 +22,16 @@ namespace Core.LoadingScreen
         {
             DontDestroyOnLoad(gameObject);
             PlayerPreferences.Load();
-            LocaleSetter.SetLocale(PlayerPreferences.language);
-            ResolutionSetter.SetFullscreen(PlayerPreferences.fullscreen);
+            ApplySettings();
             UIMessageBus.PlayButton += OnPlay;
             UIMessageBus.MenuButton += OnMenu;
-            UIMessageBus.ResetButton += OnMenu;
+            UIMessageBus.ResetButton += OnReset;
+        }
+
+        private static void ApplySettings()
+        {
+            LocaleSetter.SetLocale(PlayerPreferences.language);
+            ResolutionSetter.SetFullscreen(PlayerPreferences.fullscreen);
         }
 
         private void Start() => OnMenu();
@@ -35,7 +40,7 @@ namespace Core.LoadingScreen
         {
             UIMessageBus.PlayButton -= OnPlay;
             UIMessageBus.MenuButton -= OnMenu;
-            UIMessageBus.ResetButton -= OnMenu;
+            UIMessageBus.ResetButton -= OnReset;
         }
 
         private void OnApplicationQuit() => PlayerPreferences.Save();
@@ -43,6 +48,12 @@ namespace Core.LoadingScreen
         private void OnPlay(int level) => StartCoroutine(Load(gameScene));
 
         private void OnMenu() => StartCoroutine(Load(menuScene));
+
+        private void OnReset()
+        {
+            ApplySettings();
+            OnMenu();
+        }
 
         private IEnumerator Load(string scene)
         {
