@@ -15,6 +15,12 @@ namespace UnityEngine
     {
         public static int frameCount { get; private set; }
 
+        /// <summary>
+        /// False between frames: what the host does there belongs to the next frame, as Unity handles input
+        /// in an Update.
+        /// </summary>
+        internal static bool InFrame { get; private set; }
+
         /// <summary>Set once Application.Quit has run; the host stops then.</summary>
         public static bool QuitRequested { get; internal set; }
 
@@ -24,6 +30,7 @@ namespace UnityEngine
         public static void Step(float deltaTime)
         {
             frameCount++;
+            InFrame = true;
             Time.Advance(deltaTime);
             SceneManager.Advance();
             var behaviours = Behaviours();
@@ -43,6 +50,7 @@ namespace UnityEngine
             DG.Tweening.Tween.UpdateAll();
             foreach (var b in behaviours.Where(b => b.live)) Lifecycle.Send(b, "LateUpdate");
             Input.pressed.Clear();
+            InFrame = false;
         }
 
         internal static List<MonoBehaviour> Behaviours() =>
@@ -208,7 +216,8 @@ namespace UnityEngine
                 return;
             }
 
-            frame = Engine.frameCount;
+            // Started between frames, it waits out the next frame and its layout pass.
+            frame = Engine.frameCount + (Engine.InFrame ? 0 : 1);
             realtime = routine.Current is WaitForSecondsRealtime;
             until = routine.Current switch
             {
