@@ -95,23 +95,25 @@ namespace Example
             Label<CurrencyVisualizer>("Currency", main);
             Label<VersionNumberDisplay>("Version", main);
             var play = Switch("Play", main, main, missions);
-            Add<SelectOnEnable>(play.gameObject);
             Add<ToggleSelectionGameObject>(play.gameObject);
+            Add<SelectOnEnable>(play.gameObject);
             Add<ShowOtherOnHover>(play.gameObject, ("other", Go("Hint", play)));
             Add<SwapMouseCursorIconOnHover>(play.gameObject, ("cursor", Load<CursorValues>("CursorHover")), ("defaultCursor", Load<CursorValues>("CursorDefault")));
             Sound(play);
             var researchButton = Switch("Research", main, main, research);
             Add<ResearchUnlockableSelectable>(researchButton.gameObject, ("selectable", researchButton.GetComponent<Button>()));
             Ui<ResearchButtonNotification>("Notification", researchButton);
-            Switch("Skills", main, main, skills);
-            Switch("Options", main, main, options);
-            Switch("Credits", main, main, credits);
-            Ui<ExitButton>("Exit", main);
+            var column = new Component[] { play, researchButton, Switch("Skills", main, main, skills), Switch("Options", main, main, options),
+                Switch("Credits", main, main, credits), Ui<ExitButton>("Exit", main) }.Select(c => c.GetComponent<Button>()).ToList();
+            for (int i = 0; i < column.Count; i++)
+                column[i].navigation = new Navigation
+                    { mode = Navigation.Mode.Explicit, selectOnUp = column.ElementAtOrDefault(i - 1), selectOnDown = column.ElementAtOrDefault(i + 1) };
 
             var agents = Go("AgentPanel", loadout);
             var ultimates = Go("UltimatePanel", loadout, false);
             var next = Ui<AgentNextButton>("Next", agents);
             Add<TurnOffTurnOnButton>(next.gameObject, ("turnOffs", new[] { agents }), ("turnOns", new[] { ultimates }));
+            next.GetComponent<Button>().navigation = new Navigation { mode = Navigation.Mode.Explicit };
             var agentDisplay = Prefab<AgentDisplay>("AgentDisplay");
             Add<SelectOtherOnClick>(agentDisplay.gameObject);
             var agentGrid = Go("AgentGrid", agents);
@@ -136,7 +138,7 @@ namespace Example
             var start = Ui<PlayButton>("Start", loadout);
             Add<TurnOnIfAgentAndUltiValid>(start.gameObject);
             Sound(start);
-            Back(loadout, missions);
+            Add<ActivateOnBackShortcut>(Switch("Back", agents, loadout, missions).gameObject);
 
             var selection = Ui<MissionSelection>("Selection", missions);
             var modes = Go("GameModes", selection);
@@ -150,7 +152,14 @@ namespace Example
             foreach (var mission in Load<MissionHolder>("Missions").missions) Off(Ui<MissionButton>(mission.name, map, ("mission", mission)), "selectedImage");
             foreach (var location in Resources.LoadAll<SideMissionLocation>(""))
                 Off(Ui<SideMissionButton>(location.name, map, ("location", location)), "selectedImage");
-            Ui<BriefingPanel>("Briefing", missions);
+            var briefing = Ui<BriefingPanel>("Briefing", missions);
+            foreach (var mode in new[] { "horde", "night", "elite" })
+            {
+                var modePanel = Go(mode + "ModePanel", briefing);
+                Set(briefing, (mode + "ModePanel", modePanel), (mode + "ModeText", Ui<LocalizeStringEvent>(mode + "ModeText", modePanel)),
+                    (mode + "ModeTextFlavor", Ui<LocalizeStringEvent>(mode + "ModeTextFlavor", modePanel)));
+            }
+
             Switch("Next", missions, missions, loadout);
             Back(missions, main);
 
@@ -159,17 +168,19 @@ namespace Example
             OnClick(tile, skillDisplay.Select);
             var refund = Ui<RefundSkillButton>("Refund", skills);
             var skillGrid = Go("SkillGrid", skills);
+            // The screen refunds before the description repaints.
+            Ui<PassiveSkillScreen>("Screen", skills, ("displayPrefab", skillDisplay), ("poolParent", skillGrid.transform));
             var description = Ui<PassiveSkillDescription>("Description", skills);
             var upgrade = Ui<BuyButton>("Upgrade", description);
             Add<SelectOtherOnDisable>(Ui<Button>("Button", upgrade).gameObject, ("other", refund.GetComponent<Button>()));
             Set(description, ("upgradeButton", upgrade));
             Add<GridLayoutCellSizeHelper>(skillGrid);
             Add<GridSelection>(skillGrid, ("selectOnClick", new Selectable[] { upgrade.GetComponentInChildren<Button>(true) }));
-            Ui<PassiveSkillScreen>("Screen", skills, ("displayPrefab", skillDisplay), ("poolParent", skillGrid.transform));
             Back(skills, main);
 
             var assignmentButton = Prefab<AssignmentButton>("AssignmentButton");
             Set(assignmentButton, ("objectiveProgressBarSegments", Enumerable.Range(0, 2).Select(i => Ui<Image>("Segment" + i, assignmentButton)).ToList()));
+            Off(assignmentButton, "highlightIndicator");
             var list = Go("List", research);
             var tabs = Go("Tabs", research);
             foreach (Assignment.AssignmentCategory category in Enum.GetValues(typeof(Assignment.AssignmentCategory)))

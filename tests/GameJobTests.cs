@@ -51,7 +51,7 @@ namespace Tests
             Do("click Menu/Missions/Selection/GamemodesTutorial/Dismiss", "toggle Menu/Missions/Selection/GameModes/Horde on");
             Assert.Equal("<color=#ffd000>Time limit 240 s", Text("Menu/Missions/Selection/Time"));
             Assert.Equal("<color=#ffd000>125", Text("Menu/Missions/Selection/missionReward"));
-            Assert.True(Shown("Menu/Missions/Briefing/hordeModePanel"));
+            Assert.True(Shown("Menu/Missions/Briefing/hordeModePanel/hordeModeTextFlavor") && !Shown("Menu/Missions/Briefing/nightModePanel"));
             Do("click Menu/Missions/Next", "click Menu/Loadout/AgentPanel/Next", "click Menu/Loadout/Start", "wait 0.5");
             Player.player.abilityController.AddAbilityLevel(Resources.Load<Ability>("Greed"));
             Do("wait 241");

@@ -70,6 +70,7 @@ namespace Tests
 
             Assert.Equal((500, 0), (PlayerPreferences.currency, PlayerPreferences.totalSpentOnPassiveSkills));
             Assert.Equal(0, PlayerPreferences.passiveSkillLevels["Armor"]);
+            Assert.Equal("50", Text("Menu/Skills/Description/Upgrade/costText"));
             Assert.False(Shown("Menu/Skills/SkillGrid/PassiveSkillDisplay(Clone)[1]/levelDisplayPoolParent/LevelDisplay(Clone)/unlockImage"));
         }
 
@@ -161,8 +162,8 @@ namespace Tests
         [Fact]
         public void TheGridIsWalkedByRowsAndBackLeavesAPanel()
         {
-            Do("click Menu/Main/Play", "click Menu/Missions/Next", $"select {Agents}[3]", "move right", "move down", "move down");
-            Assert.Equal(new[] { $"selected {Agents}[4]", $"selected {Agents}[9]", "selected Menu/Loadout/AgentPanel/Next" },
+            Do("click Menu/Main/Play", "click Menu/Missions/Next", $"select {Agents}[3]", "move right", "move down", "move down", "move up");
+            Assert.Equal(new[] { $"selected {Agents}[4]", $"selected {Agents}[9]", "selected Menu/Loadout/AgentPanel/Next", $"selected {Agents}[9]" },
                 output.ToString().Split('\n').Where(l => l.StartsWith("selected")).Select(l => l.TrimEnd()));
 
             Do("back");
