@@ -152,7 +152,8 @@ namespace Tests
 
             Do($"click {Entries}");
             Assert.Equal("Choose an augmentation", Text("Canvas/Game/Draft/chooseText"));
-            Assert.Equal(2, Object("Canvas/Game/Draft/Entries").GetComponentsInChildren<UnityEngine.UI.Image>().Count(i => i.name == "Separator(Clone)"));
+            Assert.Equal(new[] { "AugmentationDraftEntry(Clone)", "Separator(Clone)", "AugmentationDraftEntry(Clone)", "Separator(Clone)", "AugmentationDraftEntry(Clone)" },
+                Object("Canvas/Game/Draft/Entries").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
             Assert.Equal("Piercing rounds", Text("Canvas/Game/Draft/Entries/AugmentationDraftEntry(Clone)[1]/nameText"));
             Do("click Canvas/Game/Draft/Entries/AugmentationDraftEntry(Clone)[1]");
 
@@ -208,7 +209,7 @@ namespace Tests
             Assert.Equal((false, "Defend the uplink until the transfer is complete."), (Shown("Canvas/Game/Hud/TaskWarning"),
                 Text("Canvas/Game/Hud/TaskDialog/descriptionText")));
             Do("wait 5", "raise taskstart 100 0", "raise taskcountdown 65");
-            Assert.Equal((false, "01:05"), (Shown("Canvas/Game/Hud/TaskDialog"), Text("Canvas/Game/Hud/TaskStatus/Countdown/Text")));
+            Assert.Equal((false, "01:05"), (Shown("Canvas/Game/Hud/TaskDialog"), Text("Canvas/Game/Hud/TaskStatus/Countdown")));
             Assert.True(Shown("Canvas/Game/Hud/TaskIndicator/directionPointer"));
             Do("raise tasksuccess", "wait 0.1");
             Assert.False(Shown("Canvas/Game/Hud/TaskStatus") || Shown("Canvas/Game/Hud/TaskIndicator"));

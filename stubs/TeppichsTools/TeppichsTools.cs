@@ -9,7 +9,7 @@ namespace TeppichsTools.Creation.Pools
 {
     /// <summary>
     /// Instances of a prefab under one parent. Next hands out a released instance, or a new one, active and
-    /// placed after those in use; ReleaseAll deactivates them all and keeps them for reuse.
+    /// placed after what is already handed out in the parent, by any pool that shares it; ReleaseAll deactivates them all and keeps them for reuse.
     /// </summary>
     public class PrefabObjectPool<T> where T : Component
     {
@@ -29,7 +29,7 @@ namespace TeppichsTools.Creation.Pools
         public T Next()
         {
             var item = released.Count > 0 ? released.Pop() : UnityEngine.Object.Instantiate(prefab, parent);
-            item.transform.SetSiblingIndex(inUse.Count);
+            item.transform.SetSiblingIndex(parent.Cast<Transform>().Count(t => t != item.transform && t.gameObject.activeSelf));
             inUse.Add(item);
             item.gameObject.SetActive(true);
             return item;
