@@ -253,7 +253,7 @@ namespace Example
             Set(assignments, ("assignmentDisplays", Enumerable.Range(0, 3).Select(i => Display<AssignmentDisplay>("Assignment" + i, assignments.gameObject, true)).ToList()));
             Ui<CriticalTaskDirectionalIndicator>("TaskIndicator", hud);
             var status = Ui<CriticalTaskStatusDisplay>("TaskStatus", hud);
-            Label<CriticalTaskCountdownVisualizer>("Text", Go("Countdown", status));
+            Label<CriticalTaskCountdownVisualizer>("Countdown", status.gameObject);
             Off(Ui<CriticalTaskUISequencer>("TaskSequencer", hud, ("warning", Ui<CriticalTaskWarning>("TaskWarning", hud)),
                 ("dialogBox", Ui<CriticalTaskDialogBox>("TaskDialog", hud)), ("statusDisplay", status)), "warning", "dialogBox", "statusDisplay");
             Ui<BossArrivalWarning>("BossWarning", hud);
