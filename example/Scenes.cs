@@ -57,7 +57,9 @@ namespace Example
         private static TurnOffTurnOnButton Switch(string name, GameObject parent, GameObject off, GameObject on) =>
             Ui<TurnOffTurnOnButton>(name, parent, ("turnOffs", new[] { off }), ("turnOns", on ? new[] { on } : new GameObject[0]));
 
-        private static void Back(GameObject panel, GameObject to) => Add<ActivateOnBackShortcut>(Switch("Back", panel, panel, to).gameObject);
+        /// <summary>A Back button that hides the panel and shows another; it sits on the panel or on the given child.</summary>
+        private static void Back(GameObject panel, GameObject to, GameObject on = null) =>
+            Add<ActivateOnBackShortcut>(Switch("Back", on ? on : panel, panel, to).gameObject);
 
         private static void Sound(Component button) => Add<ButtonSound>(button.gameObject, ("audioClip", Clip("click")));
 
@@ -138,7 +140,7 @@ namespace Example
             var start = Ui<PlayButton>("Start", loadout);
             Add<TurnOnIfAgentAndUltiValid>(start.gameObject);
             Sound(start);
-            Add<ActivateOnBackShortcut>(Switch("Back", agents, loadout, missions).gameObject);
+            Back(loadout, missions, agents);
 
             var selection = Ui<MissionSelection>("Selection", missions);
             var modes = Go("GameModes", selection);

@@ -9,7 +9,8 @@ namespace TeppichsTools.Creation.Pools
 {
     /// <summary>
     /// Instances of a prefab under one parent. Next hands out a released instance, or a new one, active and
-    /// placed after what is already handed out in the parent, by any pool that shares it; ReleaseAll deactivates them all and keeps them for reuse.
+    /// placed after what is already handed out in the parent, by any pool that shares it; ReleaseAll
+    /// deactivates them all and keeps them for reuse.
     /// </summary>
     public class PrefabObjectPool<T> where T : Component
     {

@@ -10,8 +10,9 @@ namespace Core.LoadingScreen
 {
     /// <summary>
     /// Lives in the first scene and is kept across scenes. Loads the preferences and applies the stored
-    /// language and fullscreen (again on a reset), opens the menu, and changes scenes on the play, menu and reset buttons,
-    /// reporting the progress on the UI bus. The preferences are saved before each load and on quitting.
+    /// language and fullscreen (again on a reset), opens the menu, and changes scenes on the play, menu and
+    /// reset buttons, reporting the progress on the UI bus. The preferences are saved before each load and on
+    /// quitting.
     /// </summary>
     public class SceneLoader : MonoBehaviour
     {
