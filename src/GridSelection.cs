@@ -1,4 +1,6 @@
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using UI.Buttons;
 using UnityEngine;
 using UnityEngine.UI;
@@ -48,8 +50,7 @@ namespace UI
         /// </summary>
         public void Refresh()
         {
-            // Only active children count here, but SetupGrid indexes children by position, so
-            // inactive ones placed before active ones shift the grid.
+            // Only active children count, here and in SetupGrid.
             childCount = 0;
             foreach (Transform trans in transform)
             {
@@ -85,15 +86,19 @@ namespace UI
 
         private void SetupGrid()
         {
+            // The cells are the active children in sibling order, counted again as a frame has passed.
+            List<Transform> children = transform.Cast<Transform>().Where(child => child.gameObject.activeSelf).ToList();
+            childCount = children.Count;
+
             // The column count is found by walking siblings until one's x is not right of the
             // first child, which marks the start of the second row.
-            Transform firstChild = transform.GetChild(0);
+            Transform firstChild = children[0];
             Transform nextChildLeftOfFirst = firstChild;
             int i = 0;
-            // If no child wraps, i ends at transform.childCount and the grid is one row wide.
-            while (++i < transform.childCount)
+            // If no cell wraps, i ends at childCount and the grid is one row wide.
+            while (++i < childCount)
             {
-                nextChildLeftOfFirst = transform.GetChild(i);
+                nextChildLeftOfFirst = children[i];
                 if (nextChildLeftOfFirst.localPosition.x <= firstChild.localPosition.x)
                 {
                     break;
@@ -230,7 +235,7 @@ namespace UI
                     selectables[Y(i)] = new Selectable[Width(i)];
                 }
 
-                selectables[Y(i)][X(i)] = transform.GetChild(i)
+                selectables[Y(i)][X(i)] = children[i]
                     .GetComponent<Selectable>();
             }
 
