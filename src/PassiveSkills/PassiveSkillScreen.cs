@@ -38,8 +38,8 @@ namespace UI.PassiveSkills
 
         private void Start()
         {
-            // FirstOrDefault gives null when no skill is unlocked, so Select would then throw.
-            displayPool.InUse.FirstOrDefault().Select();
+            // FirstOrDefault gives null when no skill is unlocked; then nothing is selected.
+            displayPool.InUse.FirstOrDefault()?.Select();
         }
 
         private void OnDestroy()
