@@ -32,6 +32,13 @@ namespace UI.Research
 
         private void Refresh()
         {
+            // Hidden while there were none, it shows itself again, and OnEnable refreshes it.
+            if (!gameObject.activeSelf)
+            {
+                gameObject.SetActive(true);
+                return;
+            }
+
             // Stops a refresh still in progress so two never write the slots at once.
             StopAllCoroutines();
             StartCoroutine(RefreshAssignmentsSlowly());
@@ -41,8 +48,8 @@ namespace UI.Research
         {
             if (assignmentHolder.ActiveAssignments.Count == 0)
             {
-                // Turning itself off ends its coroutines; OnEnable refreshes again when it comes
-                // back.
+                // Turning itself off ends its coroutines; the next status update or OnEnable
+                // refreshes again.
                 gameObject.SetActive(false);
                 yield break;
             }
