@@ -39,6 +39,13 @@ namespace Tests
             Do("click Canvas/Result/Panel/TryAgain", "wait 0.5");
             Assert.Equal(("Game", "Level 1"), (Scene, Text("Canvas/Game/Hud/Level/Text")));
             Assert.False(Shown(Result));
+
+            PlayerPreferences.completedLevel = PlayerPreferences.currentLevel = 3;
+            LoadMenu();
+            Play();
+            Do("wait 181");
+            Assert.InRange(PlayerPreferences.bestTimeWashingtonDc, 179, 181);
+            Assert.Equal(Text($"{Result}/timeText"), Text($"{Result}/bestTimeText"));
         }
 
         [Fact]

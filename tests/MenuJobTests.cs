@@ -1,7 +1,10 @@
 using System.IO;
 using System.Linq;
 using Core.Loading;
+using Pawn.Stats;
+using Research;
 using TMPro;
+using UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -72,6 +75,21 @@ namespace Tests
             Assert.Equal(0, PlayerPreferences.passiveSkillLevels["Armor"]);
             Assert.Equal("50", Text("Menu/Skills/Description/Upgrade/costText"));
             Assert.False(Shown("Menu/Skills/SkillGrid/PassiveSkillDisplay(Clone)[1]/levelDisplayPoolParent/LevelDisplay(Clone)/unlockImage"));
+
+            // With no skill unlocked the screen opens on an empty grid.
+            var skills = Resources.Load<PassiveSkillHolder>("Skills").passiveSkills;
+            var unlocked = skills.Select(s => s.isUnlocked).ToList();
+            try
+            {
+                skills.ForEach(s => s.isUnlocked = false);
+                LoadMenu();
+                Do("click Menu/Main/Skills");
+                Assert.True(Shown("Menu/Skills") && !Shown("Menu/Skills/SkillGrid/PassiveSkillDisplay(Clone)"));
+            }
+            finally
+            {
+                for (int i = 0; i < skills.Count; i++) skills[i].isUnlocked = unlocked[i];
+            }
         }
 
         [Fact]
@@ -115,6 +133,14 @@ namespace Tests
             Assert.Equal(new[] { "HeavyOrdnance" }, PlayerPreferences.submittedAssignments);
             Assert.Contains(2, PlayerPreferences.unlockedAgents);
             Assert.True(Shown("Menu/Research/Active0/Empty"));
+
+            // With none left the game hides the assignments, and shows one that starts.
+            Do("click Menu/Research/Back");
+            Play();
+            Assert.Equal(("Game", false), (Scene, Shown("Canvas/Game/Hud/Assignments")));
+            Resources.Load<AssignmentHolder>("Research").AcceptAssignment(Resources.Load<Assignment>("FieldTest"));
+            Do("wait 0.2");
+            Assert.Equal("0/25", Text("Canvas/Game/Hud/Assignments/Assignment0/Objective0/objectiveStatusText"));
         }
 
         [Fact]
@@ -164,6 +190,14 @@ namespace Tests
         {
             Do("click Menu/Main/Play", "click Menu/Missions/Next", $"select {Agents}[3]", "move right", "move down", "move down", "move up");
             Assert.Equal(new[] { $"selected {Agents}[4]", $"selected {Agents}[9]", "selected Menu/Loadout/AgentPanel/Next", $"selected {Agents}[9]" },
+                output.ToString().Split('\n').Where(l => l.StartsWith("selected")).Select(l => l.TrimEnd()));
+
+            // A hidden display before the others leaves the grid to those shown.
+            Object(Agents).SetActive(false);
+            Object("Menu/Loadout/AgentPanel/AgentGrid").GetComponent<GridSelection>().Refresh();
+            output.GetStringBuilder().Clear();
+            Do("wait 0.1", $"select {Agents}[1]", "move right", "move down");
+            Assert.Equal(new[] { $"selected {Agents}[2]", $"selected {Agents}[7]" },
                 output.ToString().Split('\n').Where(l => l.StartsWith("selected")).Select(l => l.TrimEnd()));
 
             Do("back");
