@@ -41,11 +41,14 @@ namespace UI.Ultimates
         private void OnSelectUltimate(Ultimate ultimate)
         {
             currentUltimate = ultimate;
-            // A null selection leaves the panel as it was; Payload then still reads
-            // currentUltimate, which is null.
+            // A null selection hides the panel, so Payload never reads a null currentUltimate.
             if (ultimate != null)
             {
                 transform.parent.gameObject.SetActive(!ultimate.isUnlocked);
+            }
+            else
+            {
+                transform.parent.gameObject.SetActive(false);
             }
         }
     }
