@@ -31,10 +31,10 @@ namespace UI.Ultimates
             ultimateHolder.LoadUltimateUnlockStatus();
             Refresh();
             
-            // An id of 0 in the saved choice means no ultimate. First throws when nothing matches,
-            // including an id absent from the holder.
-            displayPool.InUse.First(display => display.ultimate != null ? display.ultimate.id == Core.Loading.PlayerPreferences.currentUltimate
-                    : Core.Loading.PlayerPreferences.currentUltimate == 0).Select();
+            // An id of 0 in the saved choice means no ultimate; an id absent from the holder falls
+            // back to the first entry, which is no ultimate.
+            (displayPool.InUse.FirstOrDefault(display => display.ultimate != null ? display.ultimate.id == Core.Loading.PlayerPreferences.currentUltimate
+                    : Core.Loading.PlayerPreferences.currentUltimate == 0) ?? displayPool.InUse.First()).Select();
         }
 
         private void OnDestroy()
