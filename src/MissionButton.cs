@@ -38,9 +38,9 @@ namespace UI
             if (mission)
             {
                 unlocked = mission.isUnlocked || autoUnlockMission;
+                icon.sprite = mission.icon;
             }
 
-            icon.sprite = mission.icon;
             button.interactable = unlocked;
             lockedImage.SetActive(!unlocked);
             unlockedImage.SetActive(unlocked);
