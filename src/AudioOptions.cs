@@ -14,12 +14,12 @@ namespace UI
 
         void Awake()
         {
-            if (PlayerPreferences.sfxVolume == 0)
+            if (PlayerPreferences.sfxVolume < 0)
                 PlayerPreferences.sfxVolume = 0.25f;
             sliderSfx.value = PlayerPreferences.sfxVolume;
             sliderSfx.onValueChanged.AddListener(MessageBus.InvokeSetSfxVolume);
             
-            if (PlayerPreferences.bgmVolume == 0)
+            if (PlayerPreferences.bgmVolume < 0)
                 PlayerPreferences.bgmVolume = 0.25f;
             sliderBgm.value = PlayerPreferences.bgmVolume;
             sliderBgm.onValueChanged.AddListener(MessageBus.InvokeSetBgmVolume);

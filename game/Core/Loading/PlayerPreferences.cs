@@ -11,7 +11,8 @@ namespace Core.Loading
 {
     /// <summary>
     /// Everything the player has set and reached, kept in one JSON save file in the persistent data folder.
-    /// Every field starts at its type's default (a new, empty collection for the collections).
+    /// Every field starts at its type's default (a new, empty collection for the collections); the volumes
+    /// start unset at -1, until AudioOptions gives them their default.
     /// </summary>
     public static class PlayerPreferences
     {
@@ -19,8 +20,8 @@ namespace Core.Loading
         public static string lastPlayedVersion;
         public static int language;
         public static bool fullscreen;
-        public static float sfxVolume;
-        public static float bgmVolume;
+        public static float sfxVolume = -1;
+        public static float bgmVolume = -1;
 
         public static int currency;
         public static int currentLevel;
@@ -107,6 +108,7 @@ namespace Core.Loading
         {
             foreach (var field in Fields)
                 field.SetValue(null, field.FieldType == typeof(string) ? null : Activator.CreateInstance(field.FieldType));
+            sfxVolume = bgmVolume = -1;
         }
     }
 }
