@@ -188,17 +188,18 @@ namespace Tests
         [Fact]
         public void TheGridIsWalkedByRowsAndBackLeavesAPanel()
         {
+            string[] Selected() => output.ToString().Split('\n').Where(l => l.StartsWith("selected")).Select(l => l.TrimEnd()).ToArray();
+
             Do("click Menu/Main/Play", "click Menu/Missions/Next", $"select {Agents}[3]", "move right", "move down", "move down", "move up");
             Assert.Equal(new[] { $"selected {Agents}[4]", $"selected {Agents}[9]", "selected Menu/Loadout/AgentPanel/Next", $"selected {Agents}[9]" },
-                output.ToString().Split('\n').Where(l => l.StartsWith("selected")).Select(l => l.TrimEnd()));
+                Selected());
 
             // A hidden display before the others leaves the grid to those shown.
             Object(Agents).SetActive(false);
             Object("Menu/Loadout/AgentPanel/AgentGrid").GetComponent<GridSelection>().Refresh();
             output.GetStringBuilder().Clear();
             Do("wait 0.1", $"select {Agents}[1]", "move right", "move down");
-            Assert.Equal(new[] { $"selected {Agents}[2]", $"selected {Agents}[7]" },
-                output.ToString().Split('\n').Where(l => l.StartsWith("selected")).Select(l => l.TrimEnd()));
+            Assert.Equal(new[] { $"selected {Agents}[2]", $"selected {Agents}[7]" }, Selected());
 
             Do("back");
             Assert.True(Shown("Menu/Missions"));
