@@ -42,14 +42,7 @@ namespace UI.Ultimates
         {
             currentUltimate = ultimate;
             // A null selection hides the panel, so Payload never reads a null currentUltimate.
-            if (ultimate != null)
-            {
-                transform.parent.gameObject.SetActive(!ultimate.isUnlocked);
-            }
-            else
-            {
-                transform.parent.gameObject.SetActive(false);
-            }
+            transform.parent.gameObject.SetActive(ultimate != null && !ultimate.isUnlocked);
         }
     }
 }
