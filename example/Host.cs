@@ -199,7 +199,7 @@ namespace Example
         private void Raise(string name, string[] words)
         {
             float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
-            var task = Resources.LoadAll<CriticalTask>("").First();
+            CriticalTask Task() => Resources.LoadAll<CriticalTask>("").First();
             switch (name)
             {
                 case "kill":
@@ -221,11 +221,11 @@ namespace Example
                 case "ultcharge": UltimateMessageBus.InvokeOnUltimateRecharge(Number(2)); break;
                 case "ultduration": UltimateMessageBus.InvokeOnUltimateDurationTick(Number(2)); break;
                 case "ultcooldown": UltimateMessageBus.InvokeOnUltimateCooldownTick(Number(2)); break;
-                case "taskwarning": CriticalTaskMessageBus.InvokeCriticalTaskWarning(task); break;
+                case "taskwarning": CriticalTaskMessageBus.InvokeCriticalTaskWarning(Task()); break;
                 case "taskstart":
                     var target = new GameObject("TaskTarget");
                     target.transform.position = new Vector3(Number(2), 0, Number(3));
-                    CriticalTaskMessageBus.InvokeCriticalTaskStart(task, target.transform);
+                    CriticalTaskMessageBus.InvokeCriticalTaskStart(Task(), target.transform);
                     break;
                 case "taskcountdown": CriticalTaskMessageBus.InvokeCriticalTaskCountdownTick(Number(2)); break;
                 case "tasksuccess": CriticalTaskMessageBus.InvokeCriticalTaskSuccess(); break;
