@@ -217,12 +217,12 @@ namespace UI
                 firstSelect.enabled = false;
             }
 
-            int Y(int by) => by / cols; // y position of index in 2d space
-            int X(int dn) => dn % cols; // x position of index in 2d space
+            int Y(int index) => index / cols; // y position of index in 2d space
+            int X(int index) => index % cols; // x position of index in 2d space
             // Full rows have cols cells; the last row has the remainder, e.g. 7 children in 3
             // columns gives 7 - 2*3 = 1.
-            int Width(int @do) =>
-                Y(@do) < rows - 1
+            int Width(int index) =>
+                Y(index) < rows - 1
                     ? cols
                     : childCount - (rows - 1) * cols; // width of reference row such that we can safely assume Y + 1 and Y - 1 exist in array
 
