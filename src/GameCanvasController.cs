@@ -82,7 +82,7 @@ namespace UI
         /// <summary>
         /// Level-ups queue one draft each; the level value is ignored.
         /// </summary>
-        private void QueueDraft(int b)
+        private void QueueDraft(int _)
         {
             DraftQueue += 1;
         }

@@ -121,7 +121,7 @@ namespace UI
         /// <summary>
         /// The unused int parameter lets this subscribe directly to LevelUp alongside OnLevelUp.
         /// </summary>
-        private void StartPause(int b = 0)
+        private void StartPause(int _ = 0)
         {
             pauseStartTime = Time.time;
         } 
@@ -151,7 +151,7 @@ namespace UI
         /// <summary>
         /// Each kill event counts once, whatever the list it carries holds.
         /// </summary>
-        private void AddKills(IEnumerable<int> b)
+        private void AddKills(IEnumerable<int> enemies)
         {
             monstersKilledThisRound += 1;
         }

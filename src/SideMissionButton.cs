@@ -61,12 +61,12 @@ namespace UI
             icon.sprite = sideMission.setup.icon;
         }
 
-        private void OnSelectSideMission(SideMission b)
+        private void OnSelectSideMission(SideMission _)
         {
             OnSelected(false);
         }
 
-        private void OnSelectMission(Mission b)
+        private void OnSelectMission(Mission _)
         {
             OnSelected(false);
         }
