@@ -31,9 +31,9 @@ namespace UI.Buttons
                 turnOn.SetActive(true);
             }
 
-            foreach(GameObject turingOff in turnOffs)
+            foreach(GameObject turningOff in turnOffs)
             {
-                turingOff.SetActive(false);
+                turningOff.SetActive(false);
             }
 
             foreach (GameObject turningOn in turnOns)

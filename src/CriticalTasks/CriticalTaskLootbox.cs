@@ -197,7 +197,7 @@ namespace UI.CriticalTasks
 			}
 			
 			popupParent.SetActive(false);
-			GameplayMessageBus.InvokeOnClaimCritialTaskLootbox();
+			GameplayMessageBus.InvokeOnClaimCriticalTaskLootbox();
 		}
 	}
 }

@@ -99,8 +99,8 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            static int By(float v) => (int)Math.Round(Mathf.Clamp(v, 0, 1) * 255);
-            return a >= 1 ? $"#{By(r):x2}{By(g):x2}{By(b):x2}" : $"#{By(r):x2}{By(g):x2}{By(b):x2}{By(a):x2}";
+            static int Byte(float v) => (int)Math.Round(Mathf.Clamp(v, 0, 1) * 255);
+            return a >= 1 ? $"#{Byte(r):x2}{Byte(g):x2}{Byte(b):x2}" : $"#{Byte(r):x2}{Byte(g):x2}{Byte(b):x2}{Byte(a):x2}";
         }
     }
 

@@ -13,7 +13,7 @@ namespace Core.Messaging
         public static event Action EnemyDeath;
         public static event Action<int> OnGetCurrency;
         public static event Action GiveLootboxToPlayer;
-        public static event Action OnClaimCritialTaskLootbox;
+        public static event Action OnClaimCriticalTaskLootbox;
 
         public static void InvokeLevelUp(int level) => LevelUp?.Invoke(level);
         public static void InvokePickDraftEntry() => DraftEntryPicked?.Invoke();
@@ -21,6 +21,6 @@ namespace Core.Messaging
         public static void InvokeEnemyDeath() => EnemyDeath?.Invoke();
         public static void InvokeOnGetCurrency(int amount) => OnGetCurrency?.Invoke(amount);
         public static void InvokeGiveLootboxToPlayer() => GiveLootboxToPlayer?.Invoke();
-        public static void InvokeOnClaimCritialTaskLootbox() => OnClaimCritialTaskLootbox?.Invoke();
+        public static void InvokeOnClaimCriticalTaskLootbox() => OnClaimCriticalTaskLootbox?.Invoke();
     }
 }
