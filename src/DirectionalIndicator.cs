@@ -60,7 +60,7 @@ namespace UI
             Vector3 effectivePos = PlayerPosition + offsetToTarget.normalized * Mathf.Min(offsetToTarget.magnitude, 45f) + pinOffset3D;
 
             //Pin aka Target
-            Vector3 viewportPosition = Camera.main.WorldToViewportPoint(effectivePos) + (Vector3)pinOffset2D / (float)Screen.height;
+            Vector3 viewportPosition = Camera.main.WorldToViewportPoint(effectivePos) + (Vector3)pinOffset2D / Screen.height;
             // The pin is kept inside the screen border. The unclamped position decides between the
             // pin and the direction arrow.
             Vector3 borderedViewportPosition =

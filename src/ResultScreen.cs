@@ -191,7 +191,7 @@ namespace UI
 
             // Starts at 1 because LevelUp reports the new level, so a round without level-ups
             // shows level 1.
-            levelText.text = ((int) levelsReachedThisRound).ToString();
+            levelText.text = levelsReachedThisRound.ToString();
             damageText.text = ((int) totalDamageDealtThisRound).ToString();
             killsText.text = monstersKilledThisRound.ToString();
             timeText.text = TimeSpan.FromSeconds(ActiveGameTime).ToString(@"mm\:ss");
@@ -200,9 +200,9 @@ namespace UI
 
             // The clear reward is computed even on a loss so the mode bonuses can be derived from
             // it, but a loss displays 0 for each.
-            var clearReward = (int) (isSideMission
+            var clearReward = isSideMission
                 ? MissionMessageBus.selectedSideMission.setup.currencyReward
-                : MissionMessageBus.selectedMission.currencyReward);
+                : MissionMessageBus.selectedMission.currencyReward;
             
             clearRewardText.text = (isWon ? clearReward : 0).ToString();
 
@@ -236,11 +236,11 @@ namespace UI
             greedIcon.SetActive(isGreed);
             greedPlus.SetActive(isGreed);
             greedText.gameObject.SetActive(isGreed);
-            greedText.text = (greedMultiplierBonus).ToString();
+            greedText.text = greedMultiplierBonus.ToString();
 
             // The displayed total also includes currency picked up during the round, which is not
             // added to the balance here.
-            var totalReward = (int) (currencyEarned + clearRewardInGreedMultiplier + greedMultiplierBonus);
+            var totalReward = currencyEarned + clearRewardInGreedMultiplier + greedMultiplierBonus;
             totalCurrencyText.text = totalReward.ToString();
 
             winStamp.SetActive(isWon);

@@ -19,7 +19,7 @@ namespace UI
         {
             if (other != null)
             {
-                tooltipText = other?.GetComponentInChildren<LocalizeStringEvent>();
+                tooltipText = other.GetComponentInChildren<LocalizeStringEvent>();
             }
         }
 

@@ -79,7 +79,7 @@ namespace UI.Research
 
             // Completed objectives are counted, not matched by position, so segments fill left to
             // right, e.g. 2 of 3 done lights the first two.
-            int amount = assignment.objectives.Where(x => x.Completed).ToList().Count;
+            int amount = assignment.objectives.Count(x => x.Completed);
 
             for (int i = 0; i < objectiveProgressBarSegments.Count; i++)
             {
