@@ -88,9 +88,9 @@ namespace UI
             missionTime.StringReference["time"] = new FloatVariable { Value = gamemodeConfig.GetWinTime() };
             missionTime.StringReference.RefreshString();
 
-            bool isHordeOrNightMode = GamemodeMessageBus.HordeMode || GamemodeMessageBus.NightMode ||GamemodeMessageBus.EliteMode;
+            bool isAnyGamemodeOn = GamemodeMessageBus.HordeMode || GamemodeMessageBus.NightMode ||GamemodeMessageBus.EliteMode;
             // Reward scaled by GamemodeConfig from the base reward of the last selected mission.
-            missionReward.text = $"{(isHordeOrNightMode ? specialColorString : "")}{gamemodeConfig.GetClearReward(currentMissionReward).ToString()}";
+            missionReward.text = $"{(isAnyGamemodeOn ? specialColorString : "")}{gamemodeConfig.GetClearReward(currentMissionReward).ToString()}";
         }
 
         private void OnSelectMission(Mission mission)
